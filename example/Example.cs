@@ -55,7 +55,6 @@ public static class Example
         Engine.Begin(scenes, Build);
         Step();
     }
-
     /// <summary>Runs one command and the frames after it; returns what it prints.</summary>
     public static string Do(string line)
     {
@@ -117,20 +116,16 @@ public static class Example
         string controlName;
         GameObject control = controls.TryGetValue(name, out controlName) ? Find(controlName) : null;
         if (control != null && !control.activeInHierarchy) return name + " is hidden and can't be clicked\n";
-        foreach (GameObject go in Engine.objects)
-        {
-            MonoBehaviour page = go.GetComponent<MainMenu>();
-            if (page == null) page = go.GetComponent<Settings>();
-            MethodInfo method = page == null ? null : page.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-            if (method == null) continue;
-            Toggle toggle = control == null ? null : control.GetComponent<Toggle>();
-            if (toggle != null) toggle.isOn = !toggle.isOn;
-            Dropdown dropdown = control == null ? null : control.GetComponent<Dropdown>();
-            if (dropdown != null) dropdown.value = option;
-            method.Invoke(page, method.GetParameters().Length == 0 ? null : new object[] { option });
-            return "";
-        }
-        return "no " + name + " to click here\n";
+        GameObject page = Find("MainMenu") ?? Find("Settings");
+        MonoBehaviour script = page == null ? null : page.GetComponent<MonoBehaviour>();
+        MethodInfo method = script == null ? null : script.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+        if (method == null) return "no " + name + " to click here\n";
+        Toggle toggle = control == null ? null : control.GetComponent<Toggle>();
+        if (toggle != null) toggle.isOn = !toggle.isOn;
+        Dropdown dropdown = control == null ? null : control.GetComponent<Dropdown>();
+        if (dropdown != null) dropdown.value = option;
+        method.Invoke(script, method.GetParameters().Length == 0 ? null : new object[] { option });
+        return "";
     }
 
     /// <summary>Reports the contact to both sides as the engine's physics would.</summary>
@@ -141,19 +136,11 @@ public static class Example
         Collider2D theirs = other == null ? null : other.GetComponent<Collider2D>();
         if (player == null || theirs == null || !theirs.enabled || !other.activeInHierarchy) return "nothing to touch: " + nameOrTag + "\n";
         Collider2D mine = player.GetComponent<Collider2D>();
+        bool trigger = mine.isTrigger || theirs.isTrigger;
+        string message = "On" + (trigger ? "Trigger" : "Collision") + (enter ? "Enter2D" : "Exit2D");
         if (enter) player.transform.position = other.transform.position;
-        if (mine.isTrigger || theirs.isTrigger)
-        {
-            string message = enter ? "OnTriggerEnter2D" : "OnTriggerExit2D";
-            other.SendMessage(message, mine);
-            player.SendMessage(message, theirs);
-        }
-        else
-        {
-            string message = enter ? "OnCollisionEnter2D" : "OnCollisionExit2D";
-            other.SendMessage(message, new Collision2D { gameObject = player });
-            player.SendMessage(message, new Collision2D { gameObject = other });
-        }
+        other.SendMessage(message, trigger ? (object)mine : new Collision2D { gameObject = player });
+        player.SendMessage(message, trigger ? (object)theirs : new Collision2D { gameObject = other });
         return "";
     }
 

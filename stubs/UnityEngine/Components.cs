@@ -1,5 +1,5 @@
-// A plain stand-in for the Unity engine, written for this project. It is not the engine: it holds
-// only the values, physics queries, rendering, sound, assets, screen and UI parts that src/ calls.
+// A plain stand-in for the Unity engine, written for this project, not the engine: only what src/
+// calls. Here: values, physics query, rendering, sound, assets, screen and UI.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,48 +8,24 @@ namespace UnityEngine
 {
     public struct Vector3
     {
-        public float x;
-        public float y;
-        public float z;
+        public float x, y, z;
 
-        public Vector3(float x, float y, float z)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-        }
+        public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
-        public static Vector3 operator +(Vector3 a, Vector3 b)
-        {
-            return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-        }
+        public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 
-        public static Vector3 operator -(Vector3 a, Vector3 b)
-        {
-            return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        }
+        public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 
-        public override string ToString()
-        {
-            return string.Format("({0:0.00}, {1:0.00}, {2:0.00})", x, y, z);
-        }
+        public override string ToString() { return string.Format("({0:0.00}, {1:0.00}, {2:0.00})", x, y, z); }
     }
 
     public struct Vector2
     {
-        public float x;
-        public float y;
+        public float x, y;
 
-        public Vector2(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-        }
+        public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-        public static Vector2 down
-        {
-            get { return new Vector2(0f, -1f); }
-        }
+        public static Vector2 down { get { return new Vector2(0f, -1f); } }
 
         public static float Distance(Vector2 a, Vector2 b)
         {
@@ -64,36 +40,23 @@ namespace UnityEngine
             return new Vector2(current.x + (target.x - current.x) * step, current.y + (target.y - current.y) * step);
         }
 
-        public static implicit operator Vector2(Vector3 v)
-        {
-            return new Vector2(v.x, v.y);
-        }
+        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 
-        public static implicit operator Vector3(Vector2 v)
-        {
-            return new Vector3(v.x, v.y, 0f);
-        }
+        public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
     }
 
     public struct Bounds
     {
-        public Vector3 center;
-        public Vector3 size;
+        public Vector3 center, size;
     }
 
     public struct LayerMask
     {
         public int value;
 
-        public static implicit operator int(LayerMask mask)
-        {
-            return mask.value;
-        }
+        public static implicit operator int(LayerMask mask) { return mask.value; }
 
-        public static implicit operator LayerMask(int value)
-        {
-            return new LayerMask { value = value };
-        }
+        public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
     }
 
     public enum RigidbodyType2D { Dynamic, Static }
@@ -115,10 +78,7 @@ namespace UnityEngine
     {
         public Vector2 size = new Vector2(1f, 1f);
 
-        public override Bounds bounds
-        {
-            get { return new Bounds { center = transform.position, size = size }; }
-        }
+        public override Bounds bounds { get { return new Bounds { center = transform.position, size = size }; } }
     }
 
     public class Collision2D
@@ -130,18 +90,15 @@ namespace UnityEngine
     {
         public Collider2D collider;
 
-        public static implicit operator bool(RaycastHit2D hit)
-        {
-            return hit.collider != null;
-        }
+        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
     public static class Physics2D
     {
         /// <summary>
-        /// Sweeps the box from origin along direction for distance and returns the first enabled
-        /// collider of an active object on a layer of the mask that it meets. The swept area is the
-        /// box around both ends, which is exact for the axis-aligned sweeps src/ makes (angle 0).
+        /// The first enabled collider of an active object on a layer of the mask that the box meets
+        /// on its way. The swept area is the box around both ends: exact for the axis-aligned sweeps
+        /// of src/ (angle 0).
         /// </summary>
         public static RaycastHit2D BoxCast(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance, int layerMask)
         {
@@ -182,15 +139,9 @@ namespace UnityEngine
         public Dictionary<string, int> integers = new Dictionary<string, int>();
         public HashSet<string> triggers = new HashSet<string>();
 
-        public void SetInteger(string name, int value)
-        {
-            integers[name] = value;
-        }
+        public void SetInteger(string name, int value) { integers[name] = value; }
 
-        public void SetTrigger(string name)
-        {
-            triggers.Add(name);
-        }
+        public void SetTrigger(string name) { triggers.Add(name); }
     }
 
     /// <summary>Plays no sound; time is how long the clip has played, in real seconds.</summary>
@@ -200,17 +151,9 @@ namespace UnityEngine
 
         public bool isPlaying { get; private set; }
 
-        public void Play()
-        {
-            isPlaying = true;
-            time = 0f;
-        }
+        public void Play() { isPlaying = true; time = 0f; }
 
-        public void Stop()
-        {
-            isPlaying = false;
-            time = 0f;
-        }
+        public void Stop() { isPlaying = false; time = 0f; }
     }
 
     public static class Resources
@@ -231,9 +174,7 @@ namespace UnityEngine
 
     public struct Resolution
     {
-        public int width;
-        public int height;
-        public int refreshRate;
+        public int width, height, refreshRate;
     }
 
     /// <summary>The host sets the resolutions the display offers and the current one.</summary>
@@ -277,10 +218,7 @@ namespace UnityEngine.UI
         {
             public string text;
 
-            public OptionData(string text)
-            {
-                this.text = text;
-            }
+            public OptionData(string text) { this.text = text; }
         }
     }
 }

@@ -1,6 +1,5 @@
-// A plain stand-in for the Unity engine, written for this project. It is not the engine: it holds
-// only what src/ calls and what the host's part in example/ needs to drive it: objects, the frame
-// loop, time, input, scenes and the application.
+// A plain stand-in for the Unity engine, written for this project, not the engine: only what src/
+// calls and what the host's part in example/ needs to drive it. Here: objects, frames, scenes.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -18,28 +17,26 @@ namespace UnityEngine
         public string name;
         internal bool destroyed;
 
+        /// <summary>A GameObject leaves the scene; a component leaves its object.</summary>
         public static void Destroy(Object obj)
         {
             if (obj == null || obj.destroyed) return;
             obj.destroyed = true;
-            GameObject go = obj as GameObject;
-            if (go == null)
+            Component component = obj as Component;
+            if (component != null)
             {
-                Component component = (Component)obj;
                 component.gameObject.components.Remove(component);
                 return;
             }
+            GameObject go = (GameObject)obj;
             Engine.objects.Remove(go);
-            foreach (Component component in go.components) component.destroyed = true;
-            foreach (Transform child in go.transform.children.ToArray()) Destroy(child.gameObject);
-            if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
+            foreach (Component part in go.components) part.destroyed = true;
         }
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject;
-            if (go == null) go = ((Component)target).gameObject;
-            go.kept = true;
+            Component component = target as Component;
+            (component != null ? component.gameObject : (GameObject)target).kept = true;
         }
     }
 
@@ -66,15 +63,9 @@ namespace UnityEngine
             get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
-        public void SetActive(bool value)
-        {
-            activeSelf = value;
-        }
+        public void SetActive(bool value) { activeSelf = value; }
 
-        public bool CompareTag(string value)
-        {
-            return tag == value;
-        }
+        public bool CompareTag(string value) { return tag == value; }
 
         public T AddComponent<T>() where T : Component, new()
         {
@@ -93,6 +84,7 @@ namespace UnityEngine
             return default(T);
         }
 
+        /// <summary>The object's own component first, then its children's.</summary>
         public T GetComponentInChildren<T>()
         {
             T found = GetComponent<T>();
@@ -118,20 +110,11 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
 
-        public Transform transform
-        {
-            get { return gameObject.transform; }
-        }
+        public Transform transform { get { return gameObject.transform; } }
 
-        public T GetComponent<T>()
-        {
-            return gameObject.GetComponent<T>();
-        }
+        public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 
-        public T GetComponentInChildren<T>()
-        {
-            return gameObject.GetComponentInChildren<T>();
-        }
+        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
     }
 
     public class Behaviour : Component
@@ -141,9 +124,9 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool awoken;
-        internal bool started;
+        internal bool awoken, started;
 
+        /// <summary>Calls the method once the given seconds of scaled time have passed.</summary>
         public void Invoke(string methodName, float time)
         {
             Engine.invokes.Add(new Engine.Invocation { target = this, method = methodName, due = Time.time + time });
@@ -152,8 +135,7 @@ namespace UnityEngine
         internal void Call(string methodName, object value)
         {
             MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (method == null) return;
-            method.Invoke(this, method.GetParameters().Length == 0 ? null : new object[] { value });
+            if (method != null) method.Invoke(this, method.GetParameters().Length == 0 ? null : new object[] { value });
         }
     }
 
@@ -164,7 +146,7 @@ namespace UnityEngine
 
         public Transform parent { get; private set; }
 
-        /// <summary>The world position; a child keeps its offset to its parent.</summary>
+        /// <summary>The position in the world; a child keeps its offset to its parent.</summary>
         public Vector3 position
         {
             get { return parent == null ? local : parent.position + local; }
@@ -183,10 +165,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float deltaTime;
-        public static float timeScale = 1f;
-        public static float fixedDeltaTime = 0.02f;
-        public static float time;
+        public static float deltaTime, time, timeScale = 1f, fixedDeltaTime = 0.02f;
     }
 
     public enum KeyCode { R, LeftShift }
@@ -204,25 +183,16 @@ namespace UnityEngine
             return value;
         }
 
-        public static bool GetButtonDown(string buttonName)
-        {
-            return pressed.Contains(buttonName);
-        }
+        public static bool GetButtonDown(string buttonName) { return pressed.Contains(buttonName); }
 
-        public static bool GetKeyDown(KeyCode key)
-        {
-            return pressed.Contains(key.ToString());
-        }
+        public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key.ToString()); }
     }
 
     public static class Application
     {
         public static bool quitRequested;
 
-        public static void Quit()
-        {
-            quitRequested = true;
-        }
+        public static void Quit() { quitRequested = true; }
     }
 
     /// <summary>The engine's loop, for the host to call.</summary>
@@ -255,7 +225,10 @@ namespace UnityEngine
             SceneManager.LoadPending();
         }
 
-        /// <summary>Runs one frame of the given real seconds.</summary>
+        /// <summary>
+        /// One frame of the given real seconds: Awake once, Start once, then Update on the behaviours
+        /// of active objects, the Invoke calls that are due, and a scene load asked for meanwhile.
+        /// </summary>
         public static void RunFrame(float seconds)
         {
             Time.deltaTime = seconds * Time.timeScale;
@@ -322,21 +295,13 @@ namespace UnityEngine.SceneManagement
         private static Scene active;
         private static int pending = -1;
 
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            pending = sceneBuildIndex;
-        }
+        public static void LoadScene(int sceneBuildIndex) { pending = sceneBuildIndex; }
 
-        public static void LoadScene(string sceneName)
-        {
-            pending = Array.IndexOf(sceneNames, sceneName);
-        }
+        public static void LoadScene(string sceneName) { pending = Array.IndexOf(sceneNames, sceneName); }
 
-        public static Scene GetActiveScene()
-        {
-            return active;
-        }
+        public static Scene GetActiveScene() { return active; }
 
+        /// <summary>Destroys every object not kept by DontDestroyOnLoad and tells the host.</summary>
         internal static void LoadPending()
         {
             if (pending < 0) return;
