@@ -55,6 +55,7 @@ public static class Example
         Engine.Begin(scenes, Build);
         Step();
     }
+
     /// <summary>Runs one command and the frames after it; returns what it prints.</summary>
     public static string Do(string line)
     {

@@ -51,16 +51,29 @@ public class GameTests
     [Fact]
     public void MenuShowsWhatIsEarned()
     {
-        Assert.False(Shown("paper_scroll") || Shown("recipe") || Shown("egg") || Shown("green1") || Active("level1") || Active("cake"));
-        Finish.tutorial = Finish.level1 = true;
+        foreach (string name in new[] { "paper_scroll", "recipe", "egg", "milk", "flour", "apple", "green1", "green2", "green3" })
+            Assert.False(Shown(name), name);
+        foreach (string name in new[] { "level1", "level2", "level3", "level4", "cake" })
+            Assert.False(Active(name), name);
+        Finish.tutorial = true;
         Do("stop");
-        Assert.True(Shown("paper_scroll") && Shown("recipe") && Shown("egg") && Shown("green1") && Active("level1") && Active("level2"));
-        Assert.Null(Get<Text>("scroll"));
-        Assert.False(Active("level3"));
-        Finish.level2 = Finish.level3 = Finish.level4 = true;
+        Assert.True(Shown("paper_scroll") && Shown("recipe") && Active("level1") && !Active("level2") && Get<Text>("scroll") == null);
+        string[] items = { "egg", "milk", "flour" };
+        for (int level = 1; level <= 3; level++)
+        {
+            Finish.level1 = true;
+            Finish.level2 = level >= 2;
+            Finish.level3 = level == 3;
+            Do("stop");
+            Assert.True(Shown(items[level - 1]) && Shown("green" + level) && Active("level" + (level + 1)) && Get<Text>(items[level - 1] + "_t") == null);
+            Assert.False(level < 3 && (Shown(items[level]) || Active("level" + (level + 2))));
+        }
+        Finish.level4 = true;
         Do("stop");
         Assert.True(Active("cake") && Shown("apple"));
-        Assert.False(Shown("green1") || Shown("green3") || Shown("egg_recipe") || Get<Text>("cake_recipe").enabled || Get<Text>("apple_t").enabled);
+        foreach (string name in new[] { "green1", "green2", "green3", "egg_recipe", "milk_recipe", "flour_recipe", "apple_recipe" })
+            Assert.False(Shown(name), name);
+        Assert.False(Get<Text>("cake_recipe").enabled || Get<Text>("apple_t").enabled);
     }
 
     [Fact]
@@ -88,7 +101,9 @@ public class GameTests
         Assert.True(Get<Toggle>("fullscreen").isOn && Get<Toggle>("music").isOn);
         Assert.Equal(new[] { "1280 x 720", "1920 x 1080" }, dropdown.options.ConvertAll(o => o.text));
         Assert.Equal(1, dropdown.value);
-        Do("click ChangeFulscreenMode", "click ToggleMusic", "click SetResolution 0", "click GoToMainMenu", "click Settings");
+        Do("click ChangeFulscreenMode", "click ToggleMusic", "click SetResolution 0", "click GoToMainMenu");
+        Assert.Equal("Menu", Scene());
+        Do("click Settings");
         Assert.Equal(FullScreenMode.Windowed, Screen.fullScreenMode);
         Assert.Equal(1280, Screen.currentResolution.width);
         Assert.False(Get<Toggle>("fullscreen").isOn || Get<Toggle>("music").isOn || Settings.isMusicOn);
@@ -100,15 +115,15 @@ public class GameTests
     [Fact]
     public void PlayerRunsAndJumpsFromTheGround()
     {
-        Do("click Tutorial", "right");
+        Do("click Tutorial", "left");
         Rigidbody2D body = Get<Rigidbody2D>("Charakter");
         Animator animator = Get<Animator>("Charakter");
         SpriteRenderer sprite = Get<SpriteRenderer>("Charakter");
-        Assert.True(body.velocity.x == 6f && animator.integers["stav"] == 1 && !sprite.flipX);
-        Do("left");
-        Assert.True(body.velocity.x == -6f && sprite.flipX);
+        Assert.True(body.velocity.x == -6f && animator.integers["stav"] == 1 && sprite.flipX);
+        Do("right");
+        Assert.True(body.velocity.x == 6f && !sprite.flipX);
         Do("stop");
-        Assert.True(animator.integers["stav"] == 0 && sprite.flipX);
+        Assert.True(body.velocity.x == 0f && animator.integers["stav"] == 0);
         Do("jump");
         Assert.True(body.velocity.y == 12f && animator.integers["stav"] == 2);
     }
@@ -132,20 +147,10 @@ public class GameTests
     }
 
     [Fact]
-    public void CollectingItemsCountsThem()
-    {
-        Finish.tutorial = true;
-        Do("stop", "click Level_1", "touch egg", "touch egg");
-        Assert.Equal("2/4", Get<Text>("egg_text").text);
-        Assert.Null(Example.Find("egg 1"));
-        Assert.True(Get<AudioSource>("Charakter").isPlaying);
-    }
-
-    [Fact]
     public void FinishingTheTutorialUnlocksLevelOne()
     {
         Do("click Tutorial", "touch Recipe", "touch Finish", "wait 0.9");
-        Assert.Equal("1/1", Get<Text>("scroll_text").text);
+        Assert.True(Get<Text>("scroll_text").text == "1/1" && Example.Find("Recipe") == null && Get<AudioSource>("Charakter").isPlaying);
         Assert.Equal("Tutorial", Scene());
         Do("wait 0.2");
         Assert.True(Scene() == "Menu" && Finish.tutorial && Active("level1"));
@@ -160,19 +165,21 @@ public class GameTests
     }
 
     [Fact]
-    public void EachLevelCountsAndFinishesWithItsOwnItem()
+    public void CollectingEachLevelsItemsCountsThemAndFinishes()
     {
-        string[] items = { "milk", "flour", "apple" };
-        for (int level = 2; level <= 4; level++)
+        string[] items = { "egg", "milk", "flour", "apple" };
+        int[] counts = { 4, 2, 3, 4 };
+        for (int level = 0; level < 4; level++)
         {
-            SceneManager.LoadScene(level + 2);
+            SceneManager.LoadScene(level + 3);
             Do("stop");
-            for (int i = 0; i < level; i++) Do("touch " + items[level - 2]);
-            Assert.Equal(level + "/" + level, Get<Text>(items[level - 2] + "_text").text);
+            for (int i = 0; i < counts[level]; i++) Do("touch " + items[level]);
+            Assert.Equal(counts[level] + "/" + counts[level], Get<Text>(items[level] + "_text").text);
+            Assert.True(Example.Find(items[level]) == null && Get<AudioSource>("Charakter").isPlaying);
             Do("touch Finish", "wait 1.1");
             Assert.Equal("Menu", Scene());
         }
-        Assert.True(Finish.level2 && Finish.level3 && Finish.level4 && !Finish.level1);
+        Assert.True(Finish.level1 && Finish.level2 && Finish.level3 && Finish.level4);
     }
 
     [Fact]
@@ -180,12 +187,17 @@ public class GameTests
     {
         Do("click Tutorial", "touch traps");
         GameObject player = Example.Find("Charakter");
+        Rigidbody2D body = Get<Rigidbody2D>("Charakter");
         Assert.Equal("heart_2", Hearts().name);
         Assert.Equal(new Vector3(0f, 1f, 0f), player.transform.position);
-        Assert.Equal(RigidbodyType2D.Dynamic, Get<Rigidbody2D>("Charakter").bodyType);
         player.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = Example.Find("Trap") });
-        Assert.True(Get<Rigidbody2D>("Charakter").bodyType == RigidbodyType2D.Static && Get<Animator>("Charakter").triggers.Contains("smrt"));
-        Do("stop", "key R");
+        Assert.True(body.bodyType == RigidbodyType2D.Static && Get<Animator>("Charakter").triggers.Contains("smrt"));
+        Do("stop");
+        Assert.True(body.bodyType == RigidbodyType2D.Dynamic && Hearts().name == "heart_1");
+        Input.pressed.Add("R");
+        Engine.RunFrame(Example.FrameSeconds);
+        Assert.Equal(RigidbodyType2D.Static, body.bodyType);
+        Do("stop");
         Get<Hearts>("Hearts").ChangeSprite(3);
         Get<Hearts>("Hearts").ChangeSprite(-1);
         Assert.Equal("heart_0", Hearts().name);
@@ -221,14 +233,14 @@ public class GameTests
         Do("wait 14.1");
         Assert.False(countdown.enabled);
         Do("key LeftShift");
-        Assert.Equal(0.5f, Time.timeScale);
+        Assert.True(Time.timeScale == 0.5f && Time.fixedDeltaTime < 0.01f);
         foreach (string sprite in new[] { "clock_0", "clock_1", "clock_2", "clock_3" })
         {
             Assert.Equal(sprite, clock.sprite.name);
             Do("wait 1.25");
         }
         Do("wait 0.1");
-        Assert.True(Time.timeScale == 1f && countdown.enabled && countdown.text == "15" && clock.sprite.name == "clock_4");
+        Assert.True(Time.timeScale == 1f && Time.fixedDeltaTime == 0.02f && countdown.enabled && countdown.text == "15" && clock.sprite.name == "clock_4");
     }
 
     [Fact]
