@@ -12,6 +12,9 @@ public class Timer_SlowMotion : MonoBehaviour
     void Start()
     {
         
+        // Time scale and fixed step outlive a scene load, so each timer starts at normal speed.
+        Time.timeScale = 1;
+        Time.fixedDeltaTime = .02f;
         timer = 15f;
         img = GetComponent<Image>();
         text = gameObject.GetComponentInChildren<Text>();

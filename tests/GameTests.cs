@@ -241,6 +241,8 @@ public class GameTests
         }
         Do("wait 0.1");
         Assert.True(Time.timeScale == 1f && Time.fixedDeltaTime == 0.02f && countdown.enabled && countdown.text == "15" && clock.sprite.name == "clock_4");
+        Do("wait 15", "key LeftShift", "key R", "key R", "key R", "key R", "stop");
+        Assert.True(Time.timeScale == 1f && Time.fixedDeltaTime == 0.02f);
     }
 
     [Fact]
