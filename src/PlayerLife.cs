@@ -36,7 +36,7 @@ public class PlayerLife : MonoBehaviour
         if (collision.gameObject.CompareTag("traps"))
         {
             // Making the body static freezes the player while the "smrt" animation plays; Die,
-            // presumably triggered from that animation, makes it dynamic again.
+            // called by that animation's event, makes it dynamic again.
             rb.bodyType = RigidbodyType2D.Static;
             anim_player.SetTrigger("smrt");
         }
